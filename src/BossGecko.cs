@@ -1,6 +1,4 @@
-using Config;
 using UnityEngine;
-using Utility.IDUtility;
 
 /// <summary>
 /// Boss state machine driven once per frame from Update; every branch either waits on the animator

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Singleton screen for the selected character; most logic is static, so purchase callbacks can

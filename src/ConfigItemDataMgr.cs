@@ -32,6 +32,12 @@ public class ConfigItemData : ConfigBase
 
 public static class ConfigItemDataMgr
 {
+    public enum ItemType
+    {
+        Junshi_Coin = 1,
+        Gold = 2
+    }
+
     private static Dictionary<int, ConfigItemData> _itemDataDict;
 
     public static void Add(ConfigItemData data)

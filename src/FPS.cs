@@ -18,6 +18,7 @@ public class FPS : MonoBehaviour
 
 	void Start()
 	{
+		Instance = this;
 		if (InfoLabel == null)
 		{
 			this.enabled = false;

@@ -1,0 +1,5 @@
+// Stand-in for the NGUI plug-in: only what the game uses, doing the work.
+public class EventDelegate
+{
+    public delegate void Callback();
+}

@@ -1,0 +1,6 @@
+// Stand-in for the NGUI plug-in: only what the game uses, doing the work.
+using UnityEngine;
+
+public class UIWidgetContainer : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine (UnityEngine): only what the game uses, run by EngineLoop.Step.
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
+    }
+}

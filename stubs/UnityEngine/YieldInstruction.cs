@@ -1,0 +1,7 @@
+// Stand-in for the Unity engine (UnityEngine): only what the game uses, run by EngineLoop.Step.
+namespace UnityEngine
+{
+    public class YieldInstruction
+    {
+    }
+}
