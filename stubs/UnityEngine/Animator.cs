@@ -7,6 +7,8 @@ namespace UnityEngine
     // clamped; when it passes 1 the events set for that state ("state:method,...") are sent.
     public class Animator : Behaviour
     {
+        internal const string BaseLayer = "Base Layer.";
+
         public float length = 1f;
         public string events = string.Empty;
 
@@ -15,13 +17,13 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
-            state = stateName;
+            state = stateName.StartsWith(BaseLayer) ? stateName.Substring(BaseLayer.Length) : stateName;
             this.normalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
         }
 
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
-            if (stateName == state && float.IsNegativeInfinity(normalizedTime))
+            if ((stateName == state || stateName == BaseLayer + state) && float.IsNegativeInfinity(normalizedTime))
                 return;
             Play(stateName, layer, normalizedTime);
         }

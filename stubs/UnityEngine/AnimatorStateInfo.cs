@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public bool IsName(string name)
         {
-            return state != null && (name == state || name == "Base Layer." + state);
+            return state != null && (name == state || name == Animator.BaseLayer + state);
         }
     }
 }

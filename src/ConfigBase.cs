@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of every config table row.
+/// </summary>
+public class ConfigBase
+{
+}
