@@ -62,6 +62,7 @@ public class TipsWindow : SingletonWindow<TipsWindow> {
         SingletonWindow<TipsWindow>.Instance.positionX = pX;
 
         SingletonWindow<TipsWindow>.Instance.m_lb_tip = tips;
+        SingletonWindow<TipsWindow>.Instance.Close();
         SingletonWindow<TipsWindow>.Instance.Open();
     }
 }
