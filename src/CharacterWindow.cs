@@ -13,6 +13,7 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
         // Subscribed in the constructor and removed in OnDestroy, so the selected id tracks
         // switches even before OnStart has run.
         GameAction.switchPlayerAction += this.SwitchPlayerCb;
+        GameAction.playerChangeAction += this.PlayerChangeCb;
     }
 
     private GameObject BtnReturn;
@@ -112,6 +113,7 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
     {
         base.OnDestroy();
         GameAction.switchPlayerAction -= this.SwitchPlayerCb;
+        GameAction.playerChangeAction -= this.PlayerChangeCb;
     }
 
     /// <summary>
@@ -124,6 +126,7 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
 
     void PlayerChangeCb(int id, int level)
     {
+        Reflesh();
     }
 
     void DungeonChangeCb()
@@ -785,6 +788,7 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
 
         if (active)
         {
+            Reflesh();
             SingletonWindow<MainWindow>.Instance.Close();
 
             // The collider state set by Reflesh decides the tint, so a disabled create button

@@ -50,6 +50,11 @@ public class LoadingWindow : MonoBehaviour
 
     public void ShowLogin(bool show)
     {
+        if (show)
+        {
+            login_btn_.SetActive(true);
+            return;
+        }
         Logined = true;
         Close();
     }

@@ -44,7 +44,7 @@ public class PluginRequest : MonoBehaviour
 	/// 支付.
 	/// </summary>
 	/// <param name="m_cpd">M cpd.</param>
-	public void Purchase(ConfigPurchaseData m_cpd, string orderId)
+	public void Purchase(ConfigPurchaseData m_cpd, string orderId = "")
 	{
         BusyWindow.Instance.Open();
 		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))

@@ -76,6 +76,7 @@ public class SwitchWindow : SingletonWindow<SwitchWindow>
 
         Register(drag).onDragStart = OnDragStart;
         Register(drag).onDragEnd = OnDragEnd;
+        Register(drag).onClick = OnDragClick;
 		
 		
 		int i = 0;

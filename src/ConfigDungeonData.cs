@@ -1,0 +1,5 @@
+public class ConfigDungeonData : ConfigBase
+{
+    public int id;
+    public string name;
+}
