@@ -19,7 +19,8 @@ public class HttpSession
     }
 
     /// <summary>
-    /// Sends the request and waits for the reply.
+    /// Sends the request and waits for the reply; when the server can't be reached, closes the busy
+    /// window so the game goes on without the reply.
     /// </summary>
     public bool Send(HttpPacketBase packet)
     {
@@ -31,6 +32,7 @@ public class HttpSession
         catch (Exception e) when (e is HttpRequestException || e is System.Threading.Tasks.TaskCanceledException)
         {
             Logger.Error("Request {0} to {1} failed: {2}", packet.action_, _url, e.Message);
+            BusyWindow.Instance.Close();
             return false;
         }
         return Dispatch.Dispatch(reply);

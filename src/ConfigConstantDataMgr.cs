@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+
+public static class ConfigConstantDataMgr
+{
+    private static Dictionary<string, ConfigConstantData> _constantDataDict;
+
+    public static void Add(ConfigConstantData data)
+    {
+        if (_constantDataDict == null)
+        {
+            _constantDataDict = new Dictionary<string, ConfigConstantData>();
+        }
+
+        if (_constantDataDict.ContainsKey(data.key))
+        {
+            _constantDataDict[data.key] = data;
+        }
+        else
+        {
+            _constantDataDict.Add(data.key, data);
+        }
+    }
+
+    public static ConfigConstantData Get(string key)
+    {
+        if (_constantDataDict == null)
+        {
+            Load();
+        }
+
+        if (_constantDataDict.ContainsKey(key))
+        {
+            return _constantDataDict[key];
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// The constant's value as an int; throws when the key is missing or the value is not a number.
+    /// </summary>
+    public static int GetInt(string key)
+    {
+        return int.Parse(Get(key).value);
+    }
+
+    public static void Load()
+    {
+        if (_constantDataDict == null)
+        {
+            _constantDataDict = new Dictionary<string, ConfigConstantData>();
+            ConfigConstantData[] configs = Singleton<ConfigManager>.Instance.GetAllConfig<ConfigConstantData>();
+            if (configs != null && configs.Length > 0)
+            {
+                for (int i = 0; i < configs.Length; i++)
+                {
+                    Add(configs[i]);
+                }
+            }
+            else
+            {
+                Logger.Debug("常量表为null。");
+            }
+        }
+    }
+}
