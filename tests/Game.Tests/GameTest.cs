@@ -1,11 +1,12 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts on an empty scene and a fresh save; frames are stepped as the host steps them.
+// Each test starts on an empty scene, a fresh save and an unsynchronized clock; frames are stepped as the host steps them.
 public abstract class GameTest : IDisposable
 {
     protected const float Frame = 1f / 30f;
@@ -18,6 +19,7 @@ public abstract class GameTest : IDisposable
         EngineLoop.Step(0f);
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1f;
+        typeof(Singleton<Clock>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Console.SetOut(Log);
     }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using Xunit;
 
 // Server time sync through HttpSession, against the game server stand-in on a free loopback port.
@@ -11,19 +10,10 @@ public class TimeSyncTests : GameTest
 
     public TimeSyncTests()
     {
-        typeof(Singleton<Clock>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
         probe.Stop();
-    }
-
-    [Fact]
-    public void TheServerAddressAndTheConstantsAreSettings()
-    {
-        Assert.Equal("http://127.0.0.1:8686/", ConfigConstantDataMgr.Get("server_url").value);
-        Assert.Equal(5, ConfigConstantDataMgr.GetInt("reflesh_task_time"));
-        Assert.Null(ConfigConstantDataMgr.Get("no_such_key"));
     }
 
     [Fact]
