@@ -44,6 +44,15 @@ public static class ConfigConstantDataMgr
         return int.Parse(Get(key).value);
     }
 
+    /// <summary>
+    /// Whether now (unix seconds) is inside the top-up pack offer, from purchase_bind_begin to
+    /// purchase_bind_end.
+    /// </summary>
+    public static bool IsInPurchaseBindTime(int now)
+    {
+        return now >= GetInt("purchase_bind_begin") && now <= GetInt("purchase_bind_end");
+    }
+
     public static void Load()
     {
         if (_constantDataDict == null)

@@ -41,4 +41,12 @@ public class MapWindow : SingletonWindow<MapWindow>
             && GameData.GetAllDungeonStar() >= ConfigDungeonStarRewardDataMgr.Get(lv + 1).star;
         starRewardTip.SetActive(canGet);
     }
+
+    /// <summary>
+    /// Credits the bought pack.
+    /// </summary>
+    public void RewardForPurchase(ConfigPurchaseData cpd)
+    {
+        GameData.AddItem(cpd.GetFirstItemId(), cpd.GetFirstItemNum());
+    }
 }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shows a list of rewards. A given list is only shown; without one the type says where the
-/// rewards come from, and type 5 also grants them. Close handles run once, at the next close.
+/// rewards come from: type 3 the bought gift bag, type 5 the next star reward. Close handles run once, at the next close.
 /// </summary>
 public class RewardWindow : SingletonWindow<RewardWindow>
 {
@@ -96,7 +96,9 @@ public class RewardWindow : SingletonWindow<RewardWindow>
         }
         switch (type)
         {
-            // case 3: the bought gift bag's items (comes with the purchase issue).
+            case 3:
+                Show(GetPurchaseReward(), title);
+                break;
             case 5:
                 Show(GrantStarReward(), title);
                 break;
@@ -219,6 +221,26 @@ public class RewardWindow : SingletonWindow<RewardWindow>
                 GameData.AddItem(item.id, item.num);
             }
             rewards.Add(NewReward(item.id, item.num));
+        }
+        return rewards;
+    }
+
+    /// <summary>
+    /// The items of ConfigPurchaseDataMgr.CurPurchaseData, granted when it was paid with money
+    /// (price_type 1); GiftBagWindow.BuyGiftBagSuc grants price_type 2 itself.
+    /// </summary>
+    private List<pbRewardItem> GetPurchaseReward()
+    {
+        List<pbRewardItem> rewards = new List<pbRewardItem>();
+        ConfigPurchaseData data = ConfigPurchaseDataMgr.CurPurchaseData;
+        List<ConfigPurchaseData.GiftData> items = data.GetGiftItems();
+        for (int i = 0; items != null && i < items.Count; i++)
+        {
+            if (data.price_type == 1)
+            {
+                GameData.AddItem(items[i].base_id, items[i].num);
+            }
+            rewards.Add(NewReward(items[i].base_id, items[i].num));
         }
         return rewards;
     }

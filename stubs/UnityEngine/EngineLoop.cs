@@ -17,6 +17,20 @@ namespace UnityEngine
         // Set by Application.Quit: the host loop ends.
         public static bool quitRequested;
 
+        // The scene's root objects, for the host.
+        public static GameObject[] Roots
+        {
+            get { return roots.ToArray(); }
+        }
+
+        // A new scene object from one prefab-format line, "<name> <Component>(<member>=<value>) ...",
+        // as the editor would place a script.
+        public static GameObject Place(string line)
+        {
+            string[] parts = line.Trim().Split(new char[] { ' ' }, 2);
+            return Object.Instantiate(PrefabReader.Read(parts[0], new string[] { ". " + (parts.Length > 1 ? parts[1] : string.Empty) }));
+        }
+
         // One frame: time, posted messages, Start, Update, coroutines, animators, pending destroys.
         public static void Step(float seconds)
         {
