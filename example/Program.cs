@@ -98,7 +98,7 @@ public static class Program
         StringBuilder text = new StringBuilder(new string(' ', depth * 2)).Append(node.name);
         foreach (Component c in node.GetComponents<Component>())
             if (c is UIRect || c is UIProgressBar)
-                text.Append("  [").Append(c).Append(']');
+                text.Append("  [").Append(c.ToString()).Append(']');
         Console.WriteLine(text);
         for (int i = 0; i < node.childCount; i++)
             if (node.GetChild(i).gameObject.activeSelf)

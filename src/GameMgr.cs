@@ -20,6 +20,8 @@ public class GameMgr : MonoBehaviour
         new GameObject("PluginResponse").AddComponent<PluginResponse>();
         ConfigGiftDefaultDataMgr.ClassifySystemConfig();
         GiftBagWindow.Init();
+        // The character screen follows the switcher's selection from its creation on.
+        GC.KeepAlive(SingletonWindow<CharacterWindow>.Instance);
         Instantiate(Resources.Load<GameObject>("UI/" + WindowDef.WindowType.Loading));
         StartCoroutine(Load());
     }

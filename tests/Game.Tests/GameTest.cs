@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -32,6 +34,16 @@ public abstract class GameTest : IDisposable
     {
         for (float t = 0f; t < seconds - 0.0001f; t += Frame)
             EngineLoop.Step(Frame);
+    }
+
+    // An address on a loopback port that nothing listens on.
+    protected static string FreeLoopbackUrl()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        return url;
     }
 
     protected static void Click(GameObject go)

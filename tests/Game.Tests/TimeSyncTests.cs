@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using Xunit;
 
 // Server time sync through HttpSession, against the game server stand-in on a free loopback port.
@@ -10,10 +8,7 @@ public class TimeSyncTests : GameTest
 
     public TimeSyncTests()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-        probe.Stop();
+        url = FreeLoopbackUrl();
     }
 
     [Fact]
