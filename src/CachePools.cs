@@ -2,12 +2,11 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Pools of instances by prefab: a freed instance is deactivated and handed out again by Alloc.
+/// Pools of instances by prefab: an instance is free once inactive, and Alloc hands it out again.
 /// </summary>
 public class CachePools
 {
     private Dictionary<GameObject, List<GameObject>> m_pools = new Dictionary<GameObject, List<GameObject>>();
-    private Dictionary<GameObject, int> m_allocs = new Dictionary<GameObject, int>();
 
     public GameObject Alloc(GameObject prefab, Transform parent)
     {
@@ -30,25 +29,7 @@ public class CachePools
         }
 
         go.transform.parent = parent;
-        m_allocs[go] = AllocCount(go) + 1;
         go.SetActive(true);
         return go;
-    }
-
-    /// <summary>
-    /// How many times go has been handed out.
-    /// </summary>
-    public int AllocCount(GameObject go)
-    {
-        int count;
-        return m_allocs.TryGetValue(go, out count) ? count : 0;
-    }
-
-    public void Free(GameObject go)
-    {
-        if (go != null)
-        {
-            go.SetActive(false);
-        }
     }
 }

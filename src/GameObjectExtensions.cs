@@ -14,18 +14,15 @@ public static class GameObjectExtensions
     }
 
     /// <summary>
-    /// Returns a pooled instance to its pool after seconds of game time, unless it was freed and
-    /// handed out again meanwhile.
+    /// Returns a pooled instance to its pool, by deactivating it, after seconds of game time.
     /// </summary>
     public static void BindAutoFreePools(this GameObject go, float seconds)
     {
-        CachePools pools = Singleton<CachePools>.Instance;
-        int alloc = pools.AllocCount(go);
         Scheduler.RegisterEvent((int)(seconds * 1000), () =>
         {
-            if (go != null && pools.AllocCount(go) == alloc)
+            if (go != null)
             {
-                pools.Free(go);
+                go.SetActive(false);
             }
         });
     }

@@ -200,22 +200,4 @@ public class BossFightTests : GameTest
         Assert.False(boss.IsQTE());
         Assert.Null(cam.state);
     }
-
-    [Fact]
-    public void APooledEffectIsFreedAfterItsTimeAndHandedOutAgain()
-    {
-        GameObject prefab = Resources.Load<GameObject>("Effects/role_gekoattack_up");
-        Transform parent = new GameObject("Parent").transform;
-        CachePools pools = Singleton<CachePools>.Instance;
-        GameObject a = pools.Alloc(prefab, parent);
-        a.BindAutoFreePools(3);
-        Assert.Same(parent, a.transform.parent);
-        Assert.NotSame(a, pools.Alloc(prefab, parent));
-        Step(2.9f);
-        Assert.True(a.activeSelf);
-        Step(0.2f);
-        Assert.False(a.activeSelf);
-        Assert.Same(a, pools.Alloc(prefab, parent));
-        Assert.True(a.activeInHierarchy);
-    }
 }

@@ -9,10 +9,7 @@ public class StartTests : GameTest
         string url = FreeLoopbackUrl();
         GameServer server = new GameServer();
         server.Start(url);
-        ConfigConstantData setting = new ConfigConstantData();
-        setting.key = "server_url";
-        setting.value = url;
-        ConfigConstantDataMgr.Add(setting);
+        ConfigConstantDataMgr.Get("server_url").value = url;
         GameObject game = new GameObject("GameMgr");
         try
         {
