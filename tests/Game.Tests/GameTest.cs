@@ -8,7 +8,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts on an empty scene, a fresh save and an unsynchronized clock; frames are stepped as the host steps them.
+// Each test starts on an empty scene, a fresh save, an unsynchronized clock, the billing stand-in
+// answering unpaid and the gift-bag switches at their defaults; frames are stepped as the host steps them.
 public abstract class GameTest : IDisposable
 {
     protected const float Frame = 1f / 30f;
@@ -21,6 +22,10 @@ public abstract class GameTest : IDisposable
         EngineLoop.Step(0f);
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1f;
+        UnityPlayerActivity.answerPaid = false;
+        ConfigGiftDefaultDataMgr.ClasssifyForServer = false;
+        ConfigGiftDefaultDataMgr.probability = ConfigGiftDefaultDataMgr.fuzzy_flag = ConfigGiftDefaultDataMgr.btn_flag = 0;
+        ConfigGiftDefaultDataMgr.sdk_logic = ConfigGiftDefaultDataMgr.pay_max_flag = ConfigGiftDefaultDataMgr.item_default_flag = 0;
         typeof(Singleton<Clock>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Console.SetOut(Log);
     }
@@ -34,6 +39,13 @@ public abstract class GameTest : IDisposable
     {
         for (float t = 0f; t < seconds - 0.0001f; t += Frame)
             EngineLoop.Step(Frame);
+    }
+
+    // The objects the Android side sends messages to, as the game's start makes them.
+    protected static void MakeBridge()
+    {
+        new GameObject("PluginRequest").AddComponent<PluginRequest>();
+        new GameObject("PluginResponse").AddComponent<PluginResponse>();
     }
 
     // An address on a loopback port that nothing listens on.
