@@ -1,19 +1,6 @@
 /// <summary>
-/// Lazily created single instance of a game module.
+/// A game module: one lazily created instance, as a Singleton.
 /// </summary>
-public class Module<T> where T : class, new()
+public class Module<T> : Singleton<T> where T : class, new()
 {
-    private static T _instance;
-
-    public static T Instance
-    {
-        get
-        {
-            if (_instance == null)
-            {
-                _instance = new T();
-            }
-            return _instance;
-        }
-    }
 }
