@@ -126,7 +126,7 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
 
     void PlayerChangeCb(int id, int level)
     {
-        Reflesh();
+        if (IsOpened) Reflesh();
     }
 
     void DungeonChangeCb()
