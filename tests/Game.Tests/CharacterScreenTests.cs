@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -7,13 +6,9 @@ public class CharacterScreenTests : GameTest
 {
     private const string S = "SwitchWindow/AnchorC/", C = "CharacterWindow/Anchor", Box = "MessageBox/AnchorCenter/";
 
-    // Each test is a new start of the game: the level load of GameTest destroyed the views but not the
-    // window instances, and the given windows fill their lists and subscribe once an instance; so both
-    // are made again, the character screen first, as GameMgr makes it.
+    // The character screen follows the switcher from its creation on, as GameMgr makes it.
     public CharacterScreenTests()
     {
-        foreach (Type window in new[] { typeof(SingletonWindow<SwitchWindow>), typeof(SingletonWindow<CharacterWindow>) })
-            window.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GC.KeepAlive(SingletonWindow<CharacterWindow>.Instance);
     }
 

@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts on an empty scene, a fresh save, an unsynchronized clock, the billing stand-in
+// Each test starts on an empty scene, new windows, a fresh save, an unsynchronized clock, the billing stand-in
 // answering unpaid and the gift-bag switches at their defaults; frames are stepped as the host steps them.
 public abstract class GameTest : IDisposable
 {
@@ -26,7 +26,12 @@ public abstract class GameTest : IDisposable
         ConfigGiftDefaultDataMgr.ClasssifyForServer = false;
         ConfigGiftDefaultDataMgr.probability = ConfigGiftDefaultDataMgr.fuzzy_flag = ConfigGiftDefaultDataMgr.btn_flag = 0;
         ConfigGiftDefaultDataMgr.sdk_logic = ConfigGiftDefaultDataMgr.pay_max_flag = ConfigGiftDefaultDataMgr.item_default_flag = 0;
-        typeof(Singleton<Clock>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        foreach (Type type in typeof(GameMgr).Assembly.GetTypes())
+        {
+            Type single = type.BaseType;
+            if (type == typeof(Clock) || (single != null && single.IsGenericType && single.GetGenericTypeDefinition() == typeof(SingletonWindow<>)))
+                single.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
         Console.SetOut(Log);
     }
 
