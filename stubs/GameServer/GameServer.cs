@@ -31,7 +31,7 @@ public class GameServer
     /// <summary>
     /// The JSON reply to a request of the action; the time is read at each call.
     /// </summary>
-    public static string Reply(string action)
+    private static string Reply(string action)
     {
         if (action == "currentTime")
         {
