@@ -33,11 +33,6 @@ public class CameraController : MonoBehaviour
         }
     }
 
-    public bool HasState(string name)
-    {
-        return m_states.Contains(name);
-    }
-
     public void PushState(string name)
     {
         m_states.Add(name);

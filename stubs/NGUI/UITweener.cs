@@ -32,11 +32,6 @@ public abstract class UITweener : MonoBehaviour
     [System.NonSerialized]
     private float factor;
 
-    public float tweenFactor
-    {
-        get { return factor; }
-    }
-
     public void PlayForward()
     {
         enabled = true;
