@@ -740,6 +740,11 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
                     // oringNum was read before the dialog opened, so anything gained or spent
                     // while it is open is overwritten by this write.
                     GameData.SetItemNum(costItemId, oringNum - costItemNum);
+                    // Way 4 pays only for the missing pieces, so the held ones are used up too.
+                    if (ConfigPlayerDataMgr.Get(playerId).get_way == 4)
+                    {
+                        GameData.SetItemNum(ConfigPlayerDataMgr.Get(playerId).cost[0], 0);
+                    }
                     GameData.SetPlayerLevel(playerId, 1);
 
                     if (costItemId == (int)(ConfigItemDataMgr.ItemType.Gold))

@@ -56,6 +56,7 @@ public class ConfigAboutDataMgr
     {
         if (_aboutDataDict == null)
         {
+            _aboutDataDict = new Dictionary<int, ConfigAboutData>();
             ConfigAboutData[] datas = Singleton<ConfigManager>.Instance.GetAllConfig<ConfigAboutData>();
             if (datas != null && datas.Length > 0)
             {

@@ -78,6 +78,7 @@ public static class ConfigBlessDataMgr
     {
         if (_blessDataDict == null)
         {
+            _blessDataDict = new Dictionary<int, ConfigBlessData>();
             ConfigBlessData[] datas = Singleton<ConfigManager>.Instance.GetAllConfig<ConfigBlessData>();
             if (datas != null && datas.Length > 0)
             {

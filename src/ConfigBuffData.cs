@@ -71,6 +71,7 @@ public static class ConfigBuffDataMgr
     {
         if (_buffDataDict == null)
         {
+            _buffDataDict = new Dictionary<int, ConfigBuffData>();
             ConfigBuffData[] datas = Singleton<ConfigManager>.Instance.GetAllConfig<ConfigBuffData>();
             if (datas != null && datas.Length > 0)
             {

@@ -130,9 +130,7 @@ public class ConfigGiftDefaultDataMgr
         config = ConfigConstantDataMgr.Get("probability_sdk_show");
         if (config != null && ClasssifyForServer) {
             probability_sdk_show = int.Parse(config.value);
-            // This range test checks probability, already reduced to 0 or 1, not
-            // probability_sdk_show, so any positive value here is rolled as a percentage.
-            if (probability_sdk_show > 0 && probability <= 100) {
+            if (probability_sdk_show > 0 && probability_sdk_show <= 100) {
                 int rand = Utils.Rnd(1, 101);
                 if (rand <= probability_sdk_show) {
                     probability_sdk_show = 1;
@@ -516,6 +514,7 @@ public class ConfigGiftDefaultDataMgr
     {
         if (_giftDefaultData == null)
         {
+            _giftDefaultData = new Dictionary<int, ConfigGiftDefaultData>();
             ConfigGiftDefaultData[] configs = Singleton<ConfigManager>.Instance.GetAllConfig<ConfigGiftDefaultData>();
             if (configs != null && configs.Length > 0)
             {

@@ -158,8 +158,8 @@ public static class ConfigGuideDataMgr
 				_newbieGuideCeilId = data.next_id;
 			}
 
-			// The flying ceiling only counts steps of type 1.
-			if (data.type == 1 && _flyingGuideCeilId < data.next_id)
+			// The flying ceiling only counts flying-item steps, type 2.
+			if (data.type == 2 && _flyingGuideCeilId < data.next_id)
 			{
 				_flyingGuideCeilId = data.next_id;
 			}
@@ -200,6 +200,7 @@ public static class ConfigGuideDataMgr
     {
         if (_guideDataDict == null)
         {
+            _guideDataDict = new Dictionary<int, ConfigGuideData>();
             ConfigGuideData[] configs = Singleton<ConfigManager>.Instance.GetAllConfig<ConfigGuideData>();
             if (configs != null && configs.Length > 0)
             {

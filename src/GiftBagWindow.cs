@@ -83,14 +83,14 @@ public class GiftBagWindow : SingletonWindow<GiftBagWindow> {
 					lb_init_price = string.Format("{2}: 0.0{0}{1}", purchaseData.init_price, money_str.value,prie_str.value);
 				}
 				lb_price_new = string.Empty;
-				// Icon and count arrays always hold exactly three slots, which Clear relies on. A
-				// fourth gift item would index past the end.
+				// Icon and count arrays always hold exactly three slots, which Clear relies on; gift
+				// items past the third are not kept here.
 				icon = new string[3];
 				num = new int[3];
 				List<ConfigPurchaseData.GiftData> giftItemList = purchaseData.GetGiftItems();
 				if(giftItemList != null)
 				{
-					for(int i = 0; i < giftItemList.Count; ++i)
+					for(int i = 0; i < giftItemList.Count && i < 3; ++i)
 					{
 						ConfigPurchaseData.GiftData giftItem = giftItemList[i];
 						
@@ -364,9 +364,7 @@ public class GiftBagWindow : SingletonWindow<GiftBagWindow> {
 			GiftBagData data = GameData.GetGiftBagDataById(giftbadid);
 			if(data != null)
 			{
-				// For daily popups the day difference is taken from open_times here, while
-				// CheckOpen reads open_timestamp.
-				int diff = GameMgr.DiffDay(data.open_times);
+				int diff = GameMgr.DiffDay(data.open_timestamp);
 				if(diff == 0){
 					data.open_times += 1;
 					GameData.SetGiftBagData(giftbadid,data.open_times);
@@ -1030,8 +1028,8 @@ public class GiftBagWindow : SingletonWindow<GiftBagWindow> {
 				if (!isOwn) {
 					if(uiData.content_type == 1 || uiData.content_type == 2){
 						// For a player bundle, every listed player must be locked. One owned
-						// player hides the bundle.
-						if(datas.Count == uiData.item.Length){
+						// player hides the bundle. A content type 2 bundle is added once.
+						if(uiData.content_type == 2 || datas.Count == uiData.item.Length){
 							isBuy = true;
 						}else{
 							return false;

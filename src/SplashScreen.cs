@@ -94,10 +94,9 @@ public class SplashScreen : MonoBehaviour
 
 		if (_splashSpriteRenderer != null)
 		{
-			// This writes to the shared material, so every renderer using that material fades too.
-			Color oldCol = _splashSpriteRenderer.sharedMaterial.color;
+			Color oldCol = _splashSpriteRenderer.material.color;
 			oldCol.a = _alpha;
-			_splashSpriteRenderer.sharedMaterial.color = oldCol;
+			_splashSpriteRenderer.material.color = oldCol;
 		}
 	}
 	

@@ -38,6 +38,7 @@ public class TipsWindow : SingletonWindow<TipsWindow> {
     private void Refresh()
     {
         lb_tip.text = m_lb_tip;
+        lb_tip.transform.localPosition = new Vector3(positionX, positionY, 0f);
         lb_tip.gameObject.SetActive(true);
         TweenAlpha[] tween = lb_tip.gameObject.GetComponents<TweenAlpha>();
         tween[0].ResetToBeginning();

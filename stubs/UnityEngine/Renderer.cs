@@ -3,16 +3,22 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private Material material;
+        private Material _material;
 
         public Material sharedMaterial
         {
             get
             {
-                if (material == null)
-                    material = new Material();
-                return material;
+                if (_material == null)
+                    _material = new Material();
+                return _material;
             }
+        }
+
+        // Each renderer already has a material of its own here, so its instance is that one.
+        public Material material
+        {
+            get { return sharedMaterial; }
         }
     }
 }

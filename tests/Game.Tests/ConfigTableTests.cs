@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -90,7 +91,30 @@ public class ConfigTableTests : GameTest
         Assert.Equal(new[] { 0, 0, 0 }, Skip(ConfigGuideDataMgr.Get(1003)));
         Assert.Equal(new[] { 3, 3, 2 }, Skip(ConfigGuideDataMgr.Get(5001)));
         Assert.Equal(1003, ConfigGuideDataMgr.NewbieGuideCeilId);
-        Assert.Equal(1002, ConfigGuideDataMgr.GuideFlyingCeilId);
+        Assert.Equal(1003, ConfigGuideDataMgr.GuideFlyingCeilId);
+    }
+
+    [Fact]
+    public void AnEmptyGiftOfferTableFindsNoOffer()
+    {
+        FieldInfo rows = typeof(ConfigGiftDefaultDataMgr).GetField("_giftDefaultData", BindingFlags.NonPublic | BindingFlags.Static);
+        Dictionary<Type, Array> tables = (Dictionary<Type, Array>)typeof(ConfigManager)
+            .GetField("_tables", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Singleton<ConfigManager>.Instance);
+        try
+        {
+            rows.SetValue(null, null);
+            tables[typeof(ConfigGiftDefaultData)] = new ConfigGiftDefaultData[0];
+            Assert.Null(ConfigGiftDefaultDataMgr.Get(1));
+            Assert.Null(ConfigGiftDefaultDataMgr.GetGiftDefaultData(GiftBagWindow.GiftBagType.GiftBagType_DoubleGold));
+            ConfigGiftDefaultDataMgr.ClassifyDefaultGiftBagData();
+            Assert.Empty(ConfigGiftDefaultDataMgr.CityWindowDefaultGiftDatas);
+        }
+        finally
+        {
+            rows.SetValue(null, null);
+            tables.Remove(typeof(ConfigGiftDefaultData));
+            ConfigGiftDefaultDataMgr.ClassifyDefaultGiftBagData();
+        }
     }
 
     private static int[] Skip(ConfigGuideData step)

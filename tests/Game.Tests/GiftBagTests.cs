@@ -229,6 +229,28 @@ public class GiftBagTests : GameTest
     }
 
     [Fact]
+    public void AnItemBundleOfTwoListedItemsOpensAndShowsAllFourOfItsGifts()
+    {
+        ConfigPurchaseData purchase = ConfigPurchaseDataMgr.Get(40060102);
+        ConfigGiftBagUIData ui = ConfigGiftBagUIDataMgr.Get(10002);
+        string shipped = purchase.item;
+        try
+        {
+            purchase.item = shipped.Replace("]}", ", {\"base_id\": 3002, \"num\": 2}]}");
+            ui.content_type = 2;
+            ui.item = new[] { 2, 1 };
+            Assert.True(Pops(Make(10002)));
+            AssertShown(40060102, "0.5", "0.08");
+        }
+        finally
+        {
+            purchase.item = shipped;
+            ui.content_type = 0;
+            ui.item = new int[0];
+        }
+    }
+
+    [Fact]
     public void ACharacterBundleShortOfDiamondsOffersTheShopAndWithEnoughPaysUnlocksAndRewards()
     {
         string name = ConfigPlayerDataMgr.Get(10007).name;
