@@ -741,9 +741,10 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
                     // while it is open is overwritten by this write.
                     GameData.SetItemNum(costItemId, oringNum - costItemNum);
                     // Way 4 pays only for the missing pieces, so the held ones are used up too.
-                    if (ConfigPlayerDataMgr.Get(playerId).get_way == 4)
+                    ConfigPlayerData playerData = ConfigPlayerDataMgr.Get(playerId);
+                    if (playerData.get_way == 4)
                     {
-                        GameData.SetItemNum(ConfigPlayerDataMgr.Get(playerId).cost[0], 0);
+                        GameData.SetItemNum(playerData.cost[0], 0);
                     }
                     GameData.SetPlayerLevel(playerId, 1);
 
