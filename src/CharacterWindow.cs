@@ -820,9 +820,7 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
         ConfigPlayerData data = ConfigPlayerDataMgr.Get(playerId);
         ConfigPlayerLvData curLvData = null;
         ConfigPlayerLvData nextLvData = null;
-        ConfigPlayerLvData maxLvPromt = null;
 
-        maxLvPromt = ConfigPlayerLvDataMgr.GetData(playerId, maxlevel);
         curLvData = ConfigPlayerLvDataMgr.GetData(playerId, _level);
         // The next row is clamped to the top level, so at the top the next and current rows are
         // the same and the "+" values are zero.
@@ -836,7 +834,7 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
         int maxlifeValue = ConfigPlayerLvDataMgr.GetMaxLife();
         int maxpointValue = ConfigPlayerLvDataMgr.GetMaxPoint();
         int maxaddlifeValue = ConfigTengDataMgr.GetMaxAddLife();
-        int firstAddPointValue = ConfigItemDataMgr.Get((int)ConfigConstantDataMgr.GetInt("default_get_score_item")).score_add;
+        int firstAddPointValue = ConfigItemDataMgr.Get(ConfigConstantDataMgr.GetInt("default_get_score_item")).score_add;
         SliNextFruit.GetComponent<UISprite>().spriteName = "bg-xuecao001";
         // The current and next bars both show only while a level-up is possible; otherwise the
         // next bar alone shows the current value, with a different sprite.
@@ -1097,7 +1095,7 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
 
         int level = GameData.GetPlayerLevel(CurPlayerId);
         ConfigPlayerLvData lvData = ConfigPlayerLvDataMgr.GetData(CurPlayerId, level);
-        GameData.gold = GameData.GetItemNum(2) - lvData.gold;
+        GameData.gold = GameData.GetItemNum((int)ConfigItemDataMgr.ItemType.Gold) - lvData.gold;
         GameData.SetPlayerLevel(CurPlayerId, level + 1);
         GameData.AddSpeedGold(lvData.gold);
         if (SingletonWindow<SwitchWindow>.Instance != null)

@@ -526,7 +526,7 @@ public class GiftBagWindow : SingletonWindow<GiftBagWindow> {
 					GameData.AddItem (giftItem.base_id, items[i].num);
 				}
 			}
-			GameData.SetItemNum (1, GameData.GetItemNum (1) - _cpd.price / 100);
+			GameData.SetItemNum ((int)ConfigItemDataMgr.ItemType.Junshi_Coin, GameData.GetItemNum ((int)ConfigItemDataMgr.ItemType.Junshi_Coin) - _cpd.price / 100);
 			GameData.AddSpeedDiamond (_cpd.price / 100);
 		}
 		if(_cpd.GetGiftItems() != null) {
@@ -591,7 +591,7 @@ public class GiftBagWindow : SingletonWindow<GiftBagWindow> {
 	{
 		// Item 1 is deducted by the UI price / 100 with no check here. Callers must ensure the
 		// balance, as BuyGiftByDiamond does.
-		GameData.SetItemNum (1, GameData.GetItemNum (1) - int.Parse (_currGift._uiData.price) / 100);
+		GameData.SetItemNum ((int)ConfigItemDataMgr.ItemType.Junshi_Coin, GameData.GetItemNum ((int)ConfigItemDataMgr.ItemType.Junshi_Coin) - int.Parse (_currGift._uiData.price) / 100);
 		GameData.AddSpeedDiamond (int.Parse (_currGift._uiData.price) / 100);
 		int playerId = _currGift._uiData.item[0];
 		// 设置是否解锁, 未解锁则设置道具数量为1
