@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class CityPlayer : MonoBehaviour
 {
 	private Animator animator;
-	private Animator _animator;
+	private Animator bodyAnimator;
 
 	public static readonly string Born = "Base Layer.born";
 	public static readonly string Idle = "Base Layer.idle";
@@ -30,7 +30,7 @@ public class CityPlayer : MonoBehaviour
 	private void Awake ()
 	{
 		animator = gameObject.GetComponent<Animator> ();
-		_animator = gameObject.transform.GetChild (0).gameObject.GetComponent<Animator> ();
+		bodyAnimator = gameObject.transform.GetChild (0).gameObject.GetComponent<Animator> ();
 
 		idles.Add ("Base Layer.idle_01");
 		idles.Add ("Base Layer.idle_02");
@@ -57,7 +57,7 @@ public class CityPlayer : MonoBehaviour
 		if (nextCityPlayer != null) {
 			nextCityPlayer.gameObject.SetActive (true);
 			nextCityPlayer.transform.localPosition = new Vector3 (999, 0, 0);
-			nextCityPlayer.GetComponent<CityPlayer> ().PlayIn ();
+			nextCityPlayer.PlayIn ();
 		}
 		gameObject.SetActive (false);
 	}
@@ -65,7 +65,7 @@ public class CityPlayer : MonoBehaviour
 	public void PlayIn ()
 	{
 		animator.Play (In, 0, 0);
-		_animator.Play (Run, 0, 0);
+		bodyAnimator.Play (Run, 0, 0);
 		HideAllEffect ();
 		idle = string.Empty;
 
@@ -77,7 +77,7 @@ public class CityPlayer : MonoBehaviour
 	public void PlayOut ()
 	{
 		animator.Play (Out, 0, 0);
-		_animator.Play (Run, 0, 0);
+		bodyAnimator.Play (Run, 0, 0);
 		HideAllEffect ();
 		idle = string.Empty;
 	}
@@ -85,21 +85,20 @@ public class CityPlayer : MonoBehaviour
 	public void PlayOut2 ()
 	{
 		animator.Play (Out2, 0, 0);
-		_animator.Play (Run, 0, 0);
+		bodyAnimator.Play (Run, 0, 0);
 		HideAllEffect ();
 		idle = string.Empty;
 	}
 
 	private bool IsPlaying (string stateName)
 	{
-		return _animator.GetCurrentAnimatorStateInfo (0).IsName (stateName);
+		return bodyAnimator.GetCurrentAnimatorStateInfo (0).IsName (stateName);
 	}
 
 	private bool IsPlayFinished (string stateName)
 	{
-		AnimatorStateInfo info = _animator.GetCurrentAnimatorStateInfo (0);
-		bool ret = info.IsName (stateName) && (info.normalizedTime > 1.0f);
-		return ret;
+		AnimatorStateInfo info = bodyAnimator.GetCurrentAnimatorStateInfo (0);
+		return info.IsName (stateName) && (info.normalizedTime > 1.0f);
 	}
 
 	private void ChangeOtherIdle ()
@@ -123,7 +122,7 @@ public class CityPlayer : MonoBehaviour
 			PlayIdle02Effect ();
 		}
 
-		_animator.CrossFade (idle, 0f, 0, 0);
+		bodyAnimator.CrossFade (idle, 0f, 0, 0);
 		animator.CrossFade (Stay, 0f, 0, 0);
 	}
 
@@ -134,7 +133,7 @@ public class CityPlayer : MonoBehaviour
 		isStart = true;
 		idle = Born;
 		HideAllEffect ();
-		_animator.CrossFade (idle, 0f, 0, 0);
+		bodyAnimator.CrossFade (idle, 0f, 0, 0);
 		animator.CrossFade (Stay, 0f, 0, 0);
 	}
 
@@ -149,7 +148,7 @@ public class CityPlayer : MonoBehaviour
 		if (idle02_animation != null) {
 			idle02_animation.Stop ();
 		}
-		_animator.transform.localScale = Vector3.one;
+		bodyAnimator.transform.localScale = Vector3.one;
 	}
 
 	public void ActiveOtherEffect (bool active)
@@ -175,7 +174,7 @@ public class CityPlayer : MonoBehaviour
 		if (idle02_animation != null) {
 			idle02_animation.Stop ();
 		}
-		_animator.transform.localScale = Vector3.one;
+		bodyAnimator.transform.localScale = Vector3.one;
 	}
 
 	public void ShowShadow (bool show)
@@ -202,6 +201,6 @@ public class CityPlayer : MonoBehaviour
 			idle02_animation.Stop ();
 			idle02_animation.Play ();
 		}
-		_animator.transform.localScale = Vector3.one;
+		bodyAnimator.transform.localScale = Vector3.one;
 	}
 }
