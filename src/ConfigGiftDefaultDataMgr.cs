@@ -368,7 +368,6 @@ public class ConfigGiftDefaultDataMgr
     /// </summary>
     public static GiftBagWindow.GiftDefaultData GetDefaultData(int id)
     {
-        GiftBagWindow.GiftDefaultData tmpData = null;
         for (int i = 0; i < CityWindowDefaultGiftDatas.Count; i++)
         {
             if (CityWindowDefaultGiftDatas[i].Id == id)
@@ -468,7 +467,7 @@ public class ConfigGiftDefaultDataMgr
             }
         }
 
-        return tmpData;
+        return null;
     }
 
     /// <summary>
@@ -507,8 +506,7 @@ public class ConfigGiftDefaultDataMgr
     }
 
     /// <summary>
-    /// Loads only once; after a successful load later calls do nothing, and an empty config leaves
-    /// the dictionary null.
+    /// Loads only once; later calls do nothing, also after an empty config.
     /// </summary>
     public static void Load()
     {

@@ -104,10 +104,6 @@ public class SwitchWindow : SingletonWindow<SwitchWindow>
 			obj.SetActive(false);
 			obj.name = i.ToString();
 			Register(obj).onClick=OnClick;
-			
-			
-			UISprite sprite = obj.GetComponent<UISprite>();
-
 		}
 
 

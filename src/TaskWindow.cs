@@ -204,7 +204,7 @@ public class TaskWindow : SingletonWindow<TaskWindow> {
     /// </summary>
     private void RefleshItem(GameObject giftItem, TaskItemData taskItemData)
     {
-        giftItem.SetActive(taskItemData == null ? false : true);
+        giftItem.SetActive(taskItemData != null);
         if (taskItemData == null)
             return;
         giftItem.transform.Find("desc").gameObject.GetComponent<UILabel>().text = ConfigDailyQuestDataMgr.Get(taskItemData.id).desc;

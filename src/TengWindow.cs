@@ -64,7 +64,7 @@ public class TengWindow : SingletonWindow<TengWindow> {
             // digit picks the gourd to fade in.
             if (m_playerId == 0){
                 hulu.transform.GetChild(i).gameObject.GetComponent<UISprite>().color = have ? Color.white : Color.black;
-                effect.gameObject.SetActive((have == true));
+                effect.gameObject.SetActive(have);
             }else if ((i + 1) == m_playerId % 10){
                 hulu.transform.GetChild(i).gameObject.GetComponent<UISprite>().color = new Color(1, 1, 1, 0.01f);
                 var posTween = TweenAlpha.Begin(hulu.transform.GetChild(i).gameObject, 1f, 1f);
