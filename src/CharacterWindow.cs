@@ -1095,7 +1095,7 @@ public class CharacterWindow : SingletonWindow<CharacterWindow>
 
         int level = GameData.GetPlayerLevel(CurPlayerId);
         ConfigPlayerLvData lvData = ConfigPlayerLvDataMgr.GetData(CurPlayerId, level);
-        GameData.gold = GameData.GetItemNum((int)ConfigItemDataMgr.ItemType.Gold) - lvData.gold;
+        GameData.gold = GameData.gold - lvData.gold;
         GameData.SetPlayerLevel(CurPlayerId, level + 1);
         GameData.AddSpeedGold(lvData.gold);
         if (SingletonWindow<SwitchWindow>.Instance != null)
